@@ -852,6 +852,24 @@ public class GameController : MonoBehaviour
 			if(success)
 			{
 				Debug.Log("Logged in successfully!");
+				
+				// Like the other notices, the SignedIn notice opens only over the start menu.
+				if (gameState.Equals ("StartMenu"))
+				{
+					gameState = "SignedIn";
+					
+					menu.transform.position = leaveSpot;
+					starty.transform.position = leaveSpot;
+					cleary.transform.position = leaveSpot;
+					instructy.transform.position = leaveSpot;
+					signy.transform.position = leaveSpot;
+					leady.transform.position = leaveSpot;
+					achievey.transform.position = leaveSpot;
+					
+					dialogTop = originalTop;
+					dialogLeft = originalLeft;
+					dialogOpen = true;
+				}
 			}
 			
 			else
