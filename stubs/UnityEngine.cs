@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine.SocialPlatforms;
 
@@ -45,11 +46,7 @@ namespace UnityEngine
 		{
 			frames++;
 			time = frames / 60.0;
-			List<MonoBehaviour> behaviours = new List<MonoBehaviour> ();
-			foreach (GameObject o in objects.ToArray ())
-			{
-				behaviours.AddRange (o.components.FindAll (c => c is MonoBehaviour).ConvertAll (c => (MonoBehaviour)c));
-			}
+			List<MonoBehaviour> behaviours = objects.SelectMany (o => o.components.OfType<MonoBehaviour> ()).ToList ();
 			
 			foreach (MonoBehaviour b in behaviours)
 			{
@@ -243,11 +240,7 @@ namespace UnityEngine
 		
 		public static Camera main
 		{
-			get
-			{
-				GameObject o = Engine.objects.Find (g => g.GetComponent<Camera> () != null);
-				return o == null ? null : o.GetComponent<Camera> ();
-			}
+			get { return Engine.objects.Select (o => o.GetComponent<Camera> ()).FirstOrDefault (c => c != null); }
 		}
 		
 		// World units per screen pixel.
