@@ -71,12 +71,14 @@ public static class Scene
 
 public static class Program
 {
+	private const string commands = "Commands: tap X Y, left, right, wait S, background";
+	
 	public static void Main ()
 	{
 		PlayerPrefs.path = Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.UserProfile), ".game-playerprefs");
 		GameController game = Scene.Build ();
 		Engine.Frame ();
-		Console.WriteLine ("Commands: tap X Y, left, right, wait S, background");
+		Console.WriteLine (commands);
 		Show ();
 		
 		string line;
@@ -89,7 +91,7 @@ public static class Program
 			
 			else
 			{
-				Console.WriteLine ("Commands: tap X Y, left, right, wait S, background");
+				Console.WriteLine (commands);
 			}
 		}
 	}
@@ -98,31 +100,32 @@ public static class Program
 	public static bool Play (GameController game, string command)
 	{
 		string[] w = command.Split (' ', StringSplitOptions.RemoveEmptyEntries);
+		string word = w.Length == 1 ? w [0] : "";
 		float x = 0, y = 0;
 		int frames = 1;
 		
-		if (w.Length == 3 && w [0] == "tap" && float.TryParse (w [1], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && float.TryParse (w [2], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+		if (w.Length == 3 && w [0] == "tap" && Number (w [1], out x) && Number (w [2], out y))
 		{
 			game.singleTap (new Vector2 (x, y));
 			Engine.Tap (new Vector2 (x, y));
 		}
 		
-		else if (w.Length == 2 && w [0] == "wait" && float.TryParse (w [1], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && x >= 0)
+		else if (w.Length == 2 && w [0] == "wait" && Number (w [1], out x) && x >= 0)
 		{
 			frames = (int)(x * 60);
 		}
 		
-		else if (command.Trim () == "left")
+		else if (word == "left")
 		{
 			game.leftSwiped ();
 		}
 		
-		else if (command.Trim () == "right")
+		else if (word == "right")
 		{
 			game.rightSwiped ();
 		}
 		
-		else if (command.Trim () == "background")
+		else if (word == "background")
 		{
 			game.OnApplicationPause (true);
 			game.OnApplicationPause (false);
@@ -138,6 +141,11 @@ public static class Program
 			Engine.Frame ();
 		}
 		return true;
+	}
+	
+	private static bool Number (string text, out float value)
+	{
+		return float.TryParse (text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 	}
 	
 	// Prints what the last frame drew, the labels on screen and the buttons to tap.
