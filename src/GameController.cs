@@ -802,12 +802,14 @@ public class GameController : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Shows the start menu and closes any dialog. It does not hide the HUD labels, so callers
-	/// leaving a run move those away themselves.
+	/// Shows the start menu and closes any dialog, ending a slide left over from the run so that
+	/// it cannot carry the next dialog away. It does not hide the HUD labels, so callers leaving a
+	/// run move those away themselves.
 	/// </summary>
 	void bringMenuBack()
 	{
 		dialogOpen = false;
+		animate = "Done";
 		gameState = "StartMenu";
 		
 		menu.transform.position = menuSpot;
