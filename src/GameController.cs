@@ -227,7 +227,7 @@ public class GameController : MonoBehaviour
 			GUI.skin.box.fontSize = (int)(Screen.height * 0.030);
 		} 
 		
-		else if (dialogOpen && gameState.Equals ("Paused")) 
+		else if (gameState.Equals ("Paused")) 
 		{
 			GUI.skin.box.normal.background = paperBack;
 			GUI.skin.box.alignment = TextAnchor.MiddleCenter;
