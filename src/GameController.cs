@@ -534,7 +534,7 @@ public class GameController : MonoBehaviour
 				
 		// A zero-direction ray returns the collider under the touch point, if any. The hit
 		// object's name selects the button.
-		RaycastHit2D hit = Physics2D.Raycast ((Vector2)Camera.main.ScreenToWorldPoint ((Vector3)loc), Vector2.zero);
+		RaycastHit2D hit = Physics2D.Raycast (Camera.main.ScreenToWorldPoint (loc), Vector2.zero);
 		
 		// Dialog states are checked before any button, so a tap anywhere dismisses or advances the
 		// dialog whatever was hit.
@@ -587,7 +587,7 @@ public class GameController : MonoBehaviour
 		
 		else if(hit)
 		{
-			Debug.Log (hit.transform.gameObject.name.ToString());
+			Debug.Log (hit.transform.gameObject.name);
 			
 			if (hit.transform.gameObject.name.Equals ("PauseButton") && gameState.Equals ("Running")) 
 			{
@@ -886,7 +886,7 @@ public class GameController : MonoBehaviour
 	{
 		if (Social.localUser.authenticated)
 		{
-			Social.ReportScore ((long)score, leaderboard, (bool success) => {
+			Social.ReportScore (score, leaderboard, (bool success) => {
 				// handle success or failure
 				if(success)
 				{ 
