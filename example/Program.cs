@@ -65,7 +65,7 @@ public static class Scene
 	public static Vector2? ScreenPoint (GameObject o)
 	{
 		Vector3 p = Camera.main.WorldToScreenPoint (o.transform.position);
-		return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height ? new Vector2 (p.x, p.y) : (Vector2?)null;
+		return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height ? new Vector2 (p.x, p.y) : null;
 	}
 }
 
